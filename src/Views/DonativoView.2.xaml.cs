@@ -1,18 +1,13 @@
 using System;
 using IxleTro.Models;
-using IxleTro.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using IxleTro.Globals;
 using IxleTro.Globals.Sanitizers;
 using Xamarin.Essentials;
-using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
-using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace IxleTro.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DonativoView : ContentPage
     {
         StackLayout MainGrid;
@@ -47,58 +42,6 @@ namespace IxleTro.Views
         Label nifErrorLength;
         Picker paisnif;
         Button confirmar;
-
-        public DonativoView()
-        {
-            InitializeComponent();
-            Email1.Completed += (object sender, EventArgs e) => {
-                Email2.Focus();
-            };
-            var switchType = new TypeChanger(FormType, this, null, ActiveType.Donativo, false,
-            new View[] { TypeError},
-            new View[] { },
-            OnTextChanged
-            );
-            BindingContext = switchType;
-            validaEmpresa();
-
-#if __IOS__
-            scrollview.VerticalOptions = LayoutOptions.FillAndExpand;
-            scrollview.Padding = new Thickness(16, 16, 16, 48);
-
-#endif
-
-            paisnif.Items.Add("Portugal");
-            foreach (var author in new String[] { "Alemanha", "Andorra", "Angola", "Antigua e Barbuda", "Antilhas Holandesas", "Arábia Saudita", "Argélia", "Argentina", "Austrália", "Áustria", "Bahamas", "Bahrein", "Bangladesh", "Barbados", "Bélgica", "Belize", "Benin", "Bermudas", "Bolívia", "Botsuana", "Brasil", "Brunei", "Bulgária", "Burkina Faso", "Burundi", "Butão", "Cabo Verde", "Camarões", "Camboja", "Canadá", "Chade", "Chile", "China", "Chipre", "Colômbia", "Congo", "Coreia do Norte", "Coreia do Sul", "Costa do Marfim", "Costa Rica", "Croácia", "Cuba", "Dinamarca", "Djibouti", "Dominica", "Egito", "El Salvador", "Emirados Árabes Unidos", "Equador", "Eslováquia", "Eslovênia", "Espanha", "Estados Unidos da América", "Estônia", "Etiópia", "Fiji", "Filipinas", "Finlândia", "França", "Gabão", "Gâmbia", "Gana", "Geórgia", "Gibraltar", "Grã-Bretanha", "Grécia", "Guadalupe", "Guam", "Guatemala", "Guiana", "Haiti", "Holanda (Países Baixos)", "Honduras", "Hong Kong", "Hungria", "Ilhas Turks e Caicos", "Ilhas Virgens Americanas", "Ilhas Virgens Britânicas", "Índia", "Indonésia", "Irã", "Iraque", "Irlanda", "Islândia", "Israel", "Itália", "Iugoslávia", "Jamaica", "Japão", "Jordânia", "Kuwait", "Laos", "Lesoto", "Letônia", "Líbano", "Libéria", "Lituânia", "Luxemburgo", "Malásia", "Malta", "Marrocos", "Martinica", "Maurício", "México", "Moçambique", "Mônaco", "Namíbia", "Nepal", "Nicarágua", "Nigéria", "Noruega", "Nova Zelândia", "Omã", "Ornã", "Ornã", "Paquistão (Estado Islâmico do Paquistão)", "Paraguai", "Peru", "Polônia", "Porto Rico", "Qatar", "Quênia", "RepúblicaCentro-Afric", "República Dominicana", "República Tcheca", "Romênia", "Ruanda", "Rússia", "Samoa Americana", "Senegal", "Serra Leoa", "Singapura", "Síria (República Árabe Síria)", "Somália", "Sri Lanka", "Sudão", "Suécia", "Suíça", "Tailândia", "Taiwan", "Tanzânia", "Trinidad-Tobago", "Tunísia", "Turquia", "Ucrânia", "Uganda", "Uruguai", "Vaticano", "Venezuela", "Vietnã", "Zaire", "Zâmbia", "Zimbábue" }) {
-                pais.Items.Add(author);
-                paisnif.Items.Add(author);
-            }
-
-            MessagingCenter.Subscribe<NavBarPublicPage>(this, MessageKeys.Cancel,
-            (sender) =>
-            {
-                MessagingCenter.Unsubscribe<NavBarPublicPage>(this, MessageKeys.Cancel);
-            });
-
-            MessagingCenter.Subscribe<NavBarPublicPage>(this, MessageKeys.Done,
-            (sender) =>
-            {
-                MessagingCenter.Unsubscribe<NavBarPublicPage>(this, MessageKeys.Done);
-            });
-
-            Email2.Completed += (object sender, EventArgs e) => {
-                validaEmail();
-            };
-            Email2.Unfocused += (object sender, FocusEventArgs e) => {
-                validaEmail();
-            };
-            nif.Completed += (object sender, EventArgs e) => {
-                logicaNif();
-            };
-            confirmar.Clicked += delegate {
-                validaCampos();
-            };
-        }
 
         void InitializeComponent()
         {
@@ -292,54 +235,9 @@ namespace IxleTro.Views
         }
 
 
-        public async void Call1(object s, EventArgs e) 
-        {
-            await Xamarin.Essentials.PhoneDialer.OpenAsync("210000001");
-        }
-
-        public async void Call2(object s, EventArgs e)
-        {
-            await Xamarin.Essentials.PhoneDialer.OpenAsync("210000002");
-        }
-
-        public async void SendMail(object s, EventArgs e)
-        {
-            await Xamarin.Essentials.Launcher.OpenAsync("mailto:info@charity.example");
-        }
-
-        async void Handle_Clicked(object sender, EventArgs e)
-        {
-            var data = (TypeChanger)this.BindingContext;
-            if (data.IsChecked == false) {
-                TypeError.IsVisible = true;
-            }
-        }
-
-        private void validaEmpresa() {
-            var switchType = new TypeChanger(FormType, this, null, ActiveType.Donativo, false,
-            new View[] { TypeError },
-            new View[] { Info },
-            OnTextChanged
-            );
-            if (switchType.IsChecked)
-            {
-                Info.IsVisible = false;
-                FormInfo.IsVisible = true;
-            }
-            else
-            {
-                Info.IsVisible = true;
-                FormInfo.IsVisible = false;
-            }
-        }
-        
-        void OnTextChanged(object sender, TextChangedEventArgs e) {
-        }
-
-
         void validaEmail()
         {
-            var emailIsValid = StringValidators.ValidateEmail(Email2.Text);
+            var emailIsValid = Vars.IsValidEmail(Email2.Text);
             Boolean emailNaoEIgual = false;
             if (Email1.Text != Email2.Text)
             {
@@ -390,11 +288,10 @@ namespace IxleTro.Views
             }
 
             if (!String.IsNullOrEmpty(Email1.Text)) {
-                var email1IsValid = StringValidators.ValidateEmail(Email1.Text);
+                var email1IsValid = Vars.IsValidEmail(Email1.Text);
                 if (email1IsValid == true)
                 {
                     Email1ErrorInvalid.IsVisible = false;
-                    Email2ErrorConfirm.IsVisible = false;
                 }
                 else
                 {
@@ -408,7 +305,7 @@ namespace IxleTro.Views
 
         void logicaNif()
         {
-            if (paisnif.SelectedItem?.ToString() == "Portugal" && nif.Text != null && nif.Text.Length != 9 && nif.Text.Length != 0)
+            if (paisnif.SelectedItem?.ToString() == "PT" && nif.Text != null && nif.Text.Length != 9 && nif.Text.Length != 0)
             {
                 nifErrorLength.IsVisible = true;
             }
@@ -512,7 +409,7 @@ namespace IxleTro.Views
             changeColorEntry(cpostal, cpostalError);
 
 
-            if (pais.SelectedItem?.ToString() == "Brasil" || StringValidators.ValidateEmail(cpostal.Text) == true) {
+            if (pais.SelectedItem?.ToString() == "Brasil" || Vars.IsValidEmail(cpostal.Text) == true) {
                 cpostalError.IsVisible = false;
             }
         }
@@ -532,11 +429,6 @@ namespace IxleTro.Views
         void validaCampos() {
             validaIsEmpty(Nome, NomeError);
             changeColorForLoopEntry(Nome, NomeError.IsVisible);
-            var switchType = new TypeChanger(FormType, this, null, ActiveType.Donativo, false,
-            new View[] { TypeError },
-            new View[] { Info },
-            OnTextChanged
-            );
 
             validaEmail();
             validaTelefone();

@@ -1,3 +1,4 @@
+using Expandable;
 using IxleTro.Globals;
 using IxleTro.Interfaces;
 using IxleTro.Models;
@@ -11,6 +12,7 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Capture = IxleTro.Models.Capture;
 
 namespace IxleTro.Views
 {
@@ -256,6 +258,29 @@ namespace IxleTro.Views
 
             FormType.Children.Add(evdd);
             FormType.Children.Add(evmb);
+
+            Email1.Completed += (object sender, EventArgs e) => {
+                Email2.Focus();
+            };
+
+#if __IOS__
+            scrollview.VerticalOptions = LayoutOptions.FillAndExpand;
+            scrollview.Padding = new Thickness(16, 16, 16, 48);
+
+#endif
+
+            Email2.Completed += (object sender, EventArgs e) => {
+                validaEmail();
+            };
+            Email2.Unfocused += (object sender, FocusEventArgs e) => {
+                validaEmail();
+            };
+            nif.Completed += (object sender, EventArgs e) => {
+                logicaNif();
+            };
+            confirmar.Clicked += delegate {
+                validaCampos();
+            };
         }
 
         void Call1(object sender, EventArgs e)
@@ -341,13 +366,15 @@ namespace IxleTro.Views
             TypeError.IsVisible = false;
 
             int count = 0;
+            float value = 0;
 
             // Only the chosen payment type's own fields are checked, and the other type's error
             // labels are hidden so messages from an earlier attempt at the other option don't stay
-            // on screen.
+            // on screen. The amount is read with "." or "," as the decimal point; an amount that is
+            // empty or not a number shows the amount's error label.
             if(Type.Equals("mb"))
             {
-                if (string.IsNullOrEmpty(valormb.Text))
+                if (!float.TryParse(valormb.Text?.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 {
                     valormbError.IsVisible = true;
                     count = 1;
@@ -363,7 +390,7 @@ namespace IxleTro.Views
             }
             else if (Type.Equals("dd"))
             {
-                if (string.IsNullOrEmpty(valordd.Text))
+                if (!float.TryParse(valordd.Text?.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 {
                     valorddError.IsVisible = true;
                     count = 1;
@@ -491,11 +518,10 @@ namespace IxleTro.Views
                 cpostalError.IsVisible = false;
 
             // The length check only needs at least 9 characters; longer values pass.
-            // nifErrorLength is not hidden when the field is empty, so it can stay visible next to
-            // nifError after a short value is cleared.
             if (string.IsNullOrEmpty(nif.Text))
             {
                 nifError.IsVisible = true;
+                nifErrorLength.IsVisible = false;
                 count = 1;
             }
             else if(nif.Text.Length < 9)
@@ -550,16 +576,6 @@ namespace IxleTro.Views
             // count works as a flag: any failed check sets it to 1 and nothing is sent.
             if (count == 1)
                 return;
-
-            // The invariant culture reads "." as the decimal point, matching the "5.00" default,
-            // so "5,00" throws a FormatException. Non-empty text that isn't a number is not caught
-            // earlier and throws here too.
-            float value = 0;
-
-            if (Type.Equals("mb"))
-                value = float.Parse(valormb.Text, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-            else if (Type.Equals("dd"))
-                value = float.Parse(valordd.Text, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
             SinglePaymentModel sp = new SinglePaymentModel();
             FrequentPaymentModel fp = new FrequentPaymentModel();

@@ -15,8 +15,8 @@ namespace IxleTro.Views
 			// Named labels stay null until this call.
 			InitializeComponent ();
 
-			// Only "mb" fills these labels; for other types just the XAML text "Entidade" shows. A
-			// null method or type throws here.
+			// Only "mb" fills these labels; for other types they stay empty. A null method or type
+			// throws here.
 			if (donativo.method.type.Equals("mb")) {
 				title.Text = "Dados para pagamento por referência multibanco:";
 
