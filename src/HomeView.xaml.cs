@@ -1131,16 +1131,14 @@ namespace IxleTro
                 }),
                 Constraint.RelativeToParent((parent) => {
                     // The bar is placed heightbottom - 10 above the parent's bottom edge and given
-                    // a fixed height of 60. With a parent 800 high on iOS (120), it spans 690 to
-                    // 750 and leaves 50 below it. On Android (100), it spans 710 to 770 and leaves
-                    // 30 below.
+                    // its row's height, heightbottom, so its lowest 10 fall below that edge.
                     return parent.Height-heightbottom+10;
                 }),
                 Constraint.RelativeToParent((parent) => {
                     return parent.Width;
                 }),
                 Constraint.RelativeToParent((parent) => {
-                    return 60;
+                    return heightbottom;
                 }));
 
             Content = loginView;

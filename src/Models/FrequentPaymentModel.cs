@@ -11,6 +11,8 @@ namespace IxleTro.Models
         public Customer customer { get; set; }
         public string key { get; set; }
         public float min_value { get; set; }
+        public string frequency { get; set; }
+        public string start_time { get; set; }
         public SddMandate sdd_mandate { get; set; }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using IxleTro.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -409,14 +410,14 @@ namespace IxleTro.Views
             changeColorEntry(cpostal, cpostalError);
 
 
-            if (pais.SelectedItem?.ToString() == "Brasil" || Vars.IsValidEmail(cpostal.Text) == true) {
+            if (pais.SelectedItem?.ToString() == "Brasil" || Regex.IsMatch(cpostal.Text ?? "", @"^\d{4}-\d{3}$")) {
                 cpostalError.IsVisible = false;
             }
         }
 
         void validaOutros()
         {
-            validaIsEmptyOrMin9(nif, nifError);
+            validaIsEmpty(nif, nifError);
 
             nif.TextColor = Nif.validateFormat(nif.Text, nifError);
 
@@ -428,7 +429,7 @@ namespace IxleTro.Views
 
         void validaCampos() {
             validaIsEmpty(Nome, NomeError);
-            changeColorForLoopEntry(Nome, NomeError.IsVisible);
+            changeColorForLoopEntry(Nome, !NomeError.IsVisible);
 
             validaEmail();
             validaTelefone();

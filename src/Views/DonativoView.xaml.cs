@@ -38,6 +38,7 @@ namespace IxleTro.Views
         string Type = string.Empty;
         string[] Metodos = new string[] { "Débito Direto"};
         string[] Periocidade = new string[] { "Mensal", "Trimestral", "Semestral", "Anual"};
+        string[] Frequencias = new string[] { "1M", "3M", "6M", "1Y"};
         string[] PaisNIF = new string[] { "PT", "ES", "Outro" };
 
         string country_code = "PT";
@@ -419,10 +420,12 @@ namespace IxleTro.Views
                 if (string.IsNullOrEmpty(iban.Text))
                 {
                     ibanError.IsVisible = true;
+                    ibanErrorLength.IsVisible = false;
                     count = 1;
                 }
                 else if(iban.Text.Replace(" ", "").Length < 25)
                 {
+                    ibanError.IsVisible = false;
                     ibanErrorLength.IsVisible = true;
                     count = 1;
                 }
@@ -436,6 +439,7 @@ namespace IxleTro.Views
                     if (Regex.IsMatch(country_code, @"^\d+$"))
                     {
                         //Is numeric.
+                        ibanError.IsVisible = false;
                         ibanErrorLength.IsVisible = true;
                         count = 1;
                     }
@@ -526,6 +530,7 @@ namespace IxleTro.Views
             }
             else if(nif.Text.Length < 9)
             {
+                nifError.IsVisible = false;
                 nifErrorLength.IsVisible = true;
                 count = 1;
             }
@@ -570,6 +575,12 @@ namespace IxleTro.Views
                 {
                     Email2ErrorConfirm.IsVisible = false;
                 }
+            }
+            else
+            {
+                Email1ErrorInvalid.IsVisible = false;
+                Email2ErrorInvalid.IsVisible = false;
+                Email2ErrorConfirm.IsVisible = false;
             }
 
 
@@ -644,9 +655,8 @@ namespace IxleTro.Views
             }
             else if (Type.Equals("dd"))
             {
-                // For direct debit the entered amount is sent as min_value, and no period or
-                // first-debit date is included, so the chosen periodicity and date are not sent
-                // with the request.
+                // For direct debit the entered amount is sent as min_value, with the chosen
+                // periodicity as the frequency and the first-debit date as the start.
                 fp = new FrequentPaymentModel()
                 {
                     currency = "EUR",
@@ -660,6 +670,8 @@ namespace IxleTro.Views
                     },
                     key = "Merchant Key",
                     min_value = value,
+                    frequency = Frequencias[periocidade.SelectedIndex],
+                    start_time = datapd.Date.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture),
                     sdd_mandate = new SddMandate()
                     {
                         key = "Pagamento Frequente",

@@ -113,7 +113,7 @@ public static class Easypay
                 }
                 else
                 {
-                    Console.WriteLine($"easypay frequent {id}: {Number(payment["min_value"])} {Text(payment["currency"])}, IBAN {Text(payment["sdd_mandate"]["iban"])}");
+                    Console.WriteLine($"easypay frequent {id}: {Number(payment["min_value"])} {Text(payment["currency"])} every {Text(payment["frequency"])} from {Text(payment["start_time"])}, IBAN {Text(payment["sdd_mandate"]["iban"])}");
                 }
                 answer = new JsonObject { ["status"] = "ok", ["id"] = id, ["method"] = method };
             }

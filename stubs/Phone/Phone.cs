@@ -197,7 +197,7 @@ public class Phone
                 }));
                 return;
             case Entry entry:
-                Input(entry, entry.Text, lines);
+                Input(entry, entry.TextColor == Color.Red ? $"{entry.Text} (red)" : entry.Text, lines);
                 return;
             case Picker picker:
                 Input(picker, $"<{(picker.SelectedIndex < 0 ? "" : picker.Items[picker.SelectedIndex])}>", lines);

@@ -52,7 +52,7 @@ namespace IxleTro.Tests
             Do("tap Débito Direto", "set 1 Anual", "set 3 10,50", "set 4 2027-01-05", "set 5 Ana Silva", "set 6 PT50000201231234567890154");
             Donor(7);
             var printed = Do("tap Confirmar", "wait Obrigado pelo seu contributo");
-            Assert.Contains("10.5 EUR, IBAN PT50 0002 0123 1234 5678 9015 4", printed);
+            Assert.Contains("10.5 EUR every 1Y from 2027-01-05 00:00, IBAN PT50 0002 0123 1234 5678 9015 4", printed);
 
             var result = Do("show");
             Assert.Contains("= Obrigado =", result);
@@ -62,11 +62,13 @@ namespace IxleTro.Tests
         [Fact]
         public void Confirmar_flags_every_failed_check_in_one_pass_and_sends_nothing()
         {
-            Do("tap Multibanco", "set 1 abc", "set 3 ana@example.pt", "set 4 ana.example.pt", "set 11 1234");
+            Do("tap Multibanco", "set 1 abc", "set 2 Ana Silva", "set 3 ana@example.pt", "set 4 ana.example.pt", "set 11 1234");
             var screen = Do("tap Confirmar", "show");
 
-            // The amount, Nome, Telefone, Morada, Localidade, Código Postal and the NIF.
-            Assert.Equal(7, Regex.Matches(screen, "Este campo é obrigatório").Count);
+            // The amount, Telefone, Morada, Localidade and Código Postal; a filled-in Nome stays uncoloured.
+            Assert.Equal(5, Regex.Matches(screen, "Este campo é obrigatório").Count);
+            Assert.Matches(@"(?m)^\[2\] Ana Silva$", screen);
+            Assert.Contains("[4] ana.example.pt (red)", screen);
             Assert.Contains("Este email não é válido", screen);
             Assert.Contains("Este campo tem de ter 9 dígitos", screen);
             Assert.Contains("O campo Email e Confirmar Email não são iguais", Do("set 4 outra@example.pt", "tap Confirmar", "show"));
