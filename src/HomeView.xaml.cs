@@ -131,7 +131,7 @@ namespace IxleTro
                 FontFamily = Vars.GetFont("Bold"),
                 FontSize = 38,
                 Margin = new Thickness(10, 0, 10, 0)
-            }; ;
+            };
 
             StackLayout title1n2 = new StackLayout
             {
@@ -244,7 +244,7 @@ namespace IxleTro
             // first, so the donation cards are drawn over them as a background.
             patients.Children.Add(images);
 
-            StackLayout  itemsLayout = new StackLayout
+            StackLayout itemsLayout = new StackLayout
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand,
@@ -375,9 +375,9 @@ namespace IxleTro
 
 
 
-            Grid textMB = new Grid();
-            textMB.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-            textMB.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            Grid textCall = new Grid();
+            textCall.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+            textCall.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
             Image line2 = new Image
             {
@@ -388,13 +388,13 @@ namespace IxleTro
                 HorizontalOptions = LayoutOptions.Center
             };
 
-            // InputTransparent lets the tap reach tgrMB on textMB. The number in this text is only
+            // InputTransparent lets the tap reach tgrCall on textCall. The number in this text is only
             // a label; the dialer is opened with Vars.PhoneNumber, so the two are kept in step by
             // hand.
-            Button button_copy2 = new Button
+            Button button_call = new Button
             {
                 Text = "Ligue 700 00 00 00",
-                Image = (FileImageSource)"telefone.png",
+                Image = "telefone.png",
                 FontSize = 20,
                 HorizontalOptions = LayoutOptions.Center,
                 CornerRadius = 30,
@@ -412,12 +412,12 @@ namespace IxleTro
                 Padding = 0,
                 Children =
                 {
-                    button_copy2
+                    button_call
                 }
             };
 
-            textMB.Children.Add(line2);
-            textMB.Children.Add(stack2);
+            textCall.Children.Add(line2);
+            textCall.Children.Add(stack2);
 
 
             Frame call = new Frame
@@ -431,7 +431,7 @@ namespace IxleTro
                     Spacing = 30,
                     Children =
                     {
-                        textMB,
+                        textCall,
                             new Label
                             {
                                 Text = "(custo da chamada: 1€ + IVA)",
@@ -445,10 +445,10 @@ namespace IxleTro
                 }
             };
 
-            var tgrMB = new TapGestureRecognizer();
-            tgrMB.Tapped += Call_TappedAsync;
-            // The tap target is the whole textMB grid; the cost label below it is not tappable.
-            textMB.GestureRecognizers.Add(tgrMB);
+            var tgrCall = new TapGestureRecognizer();
+            tgrCall.Tapped += Call_TappedAsync;
+            // The tap target is the whole textCall grid; the cost label below it is not tappable.
+            textCall.GestureRecognizers.Add(tgrCall);
 
             itemsLayout.Children.Add(call);
 
@@ -469,7 +469,7 @@ namespace IxleTro
 
             // InputTransparent so the tap reaches tgrEasypay on textEasypay rather than stopping
             // at the button.
-            Button button_copy3 = new Button
+            Button button_donate = new Button
             {
                 Text = "Efetuar Donativo",
                 FontSize = 20,
@@ -489,7 +489,7 @@ namespace IxleTro
                 Padding = 0,
                 Children =
                 {
-                    button_copy3
+                    button_donate
                 }
             };
 
@@ -536,7 +536,7 @@ namespace IxleTro
 
             // The negative side margins let the ellipse run 25 past each side of the grid. It goes
             // in before the text stack so it stays behind the text.
-            Image square = new Image()
+            Image ellipse = new Image()
             {
                 Source = "elipse.png",
                 VerticalOptions = LayoutOptions.FillAndExpand,
@@ -596,7 +596,7 @@ namespace IxleTro
 
             // Both children occupy the single cell, so the ellipse's size follows the height of
             // the three text lines.
-            faith.Children.Add(square);
+            faith.Children.Add(ellipse);
             faith.Children.Add(description1n2);
             layout.Children.Add(faith);
 
@@ -637,7 +637,7 @@ namespace IxleTro
 
             // Android uses different top offsets for the heading (105 instead of 93) and for the
             // list (220 instead of 200). The two overrides go together.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 contactTxt.Margin = new Thickness(60,105,0,0);
             }
@@ -652,7 +652,7 @@ namespace IxleTro
 
             // The Android padding keeps the combined top and bottom padding at 450, the same total
             // as the default 200 + 250.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 stackContact.Padding = new Thickness(15, 220, 15, 230);
             }
@@ -908,7 +908,7 @@ namespace IxleTro
 
             };
 
-            RelativeLayout loginView = new RelativeLayout
+            RelativeLayout mainView = new RelativeLayout
             {
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
@@ -917,7 +917,7 @@ namespace IxleTro
 
             // The scroll view is constrained to the full size of the RelativeLayout. The bottom
             // bar overlaps its lower edge instead of shrinking it.
-            loginView.Children.Add(mainScrollView,
+            mainView.Children.Add(mainScrollView,
                 Constraint.RelativeToParent((parent) => {
                     return parent.X;
                 }),
@@ -935,7 +935,7 @@ namespace IxleTro
             // from the bottom. The offset is read each time the constraint is evaluated.
             int heightbottom = 120;
 
-            if(Device.RuntimePlatform == "Android")
+            if(Device.RuntimePlatform == Device.Android)
             {
                 heightbottom = 100;
             }
@@ -964,7 +964,7 @@ namespace IxleTro
             // the tap area is wider than the icon.
             Button fb = new Button()
             {
-                Image = (FileImageSource)"facebook.png",
+                Image = "facebook.png",
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
                 BorderWidth = 0,
@@ -1005,7 +1005,7 @@ namespace IxleTro
 
             Button ytube = new Button()
             {
-                Image = (FileImageSource)"youtube.png",
+                Image = "youtube.png",
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
                 BorderWidth = 0,
@@ -1042,7 +1042,7 @@ namespace IxleTro
 
             Button twitter = new Button()
             {
-                Image = (FileImageSource)"twitter.png",
+                Image = "twitter.png",
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
                 BorderWidth = 0,
@@ -1078,7 +1078,7 @@ namespace IxleTro
 
             Button instagram = new Button()
             {
-                Image = (FileImageSource)"instagram.png",
+                Image = "instagram.png",
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
                 BorderWidth = 0,
@@ -1125,7 +1125,7 @@ namespace IxleTro
 
             // The bar is added after the scroll view, so it is drawn on top of the scroll content
             // rather than taking space from it.
-            loginView.Children.Add(bottomView,
+            mainView.Children.Add(bottomView,
                 Constraint.RelativeToParent((parent) => {
                     return parent.X;
                 }),
@@ -1141,7 +1141,7 @@ namespace IxleTro
                     return heightbottom;
                 }));
 
-            Content = loginView;
+            Content = mainView;
 
         }
 
