@@ -318,7 +318,7 @@ namespace IxleTro.Views
 
         void changeColor(Entry inputType, Boolean validInput) {
             if (validInput == true) {
-                inputType.TextColor = Color.FromHex("#353535");
+                inputType.TextColor = Vars.TextColor;
             }
             else
             {
@@ -330,7 +330,7 @@ namespace IxleTro.Views
         {
             if (validInput == true || inputType.Text == null || inputType.Text == "")
             {
-                inputType.TextColor = Color.FromHex("#353535");
+                inputType.TextColor = Vars.TextColor;
             }
             else
             {
@@ -382,7 +382,7 @@ namespace IxleTro.Views
             }
             else
             {
-                inputType.TextColor = Color.FromHex("#353535");
+                inputType.TextColor = Vars.TextColor;
             }
         }
 

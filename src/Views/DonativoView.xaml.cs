@@ -61,7 +61,7 @@ namespace IxleTro.Views
             paisnif.ItemsSource = PaisNIF;
             paisnif.SelectedIndex = 0;
 
-            var primeir = new Label
+            var primeiro = new Label
             {
                 FontSize = 18,
                 VerticalTextAlignment = TextAlignment.Center,
@@ -173,7 +173,7 @@ namespace IxleTro.Views
                 Keyboard = Keyboard.Create(KeyboardFlags.CapitalizeCharacter)
             };
 
-            iban.Behaviors.Add(new Globals.MaskedBehavior()
+            iban.Behaviors.Add(new MaskedBehavior()
             {
                 Mask = "XXXX XXXX XXXX XXXX XXXX XXXX X"
             });
@@ -183,7 +183,7 @@ namespace IxleTro.Views
             // re-expanding.
             evdd = new ExpandableView
             {
-                PrimaryView = primeir,
+                PrimaryView = primeiro,
                 Spacing = 0,
                 SecondaryViewTemplate = new DataTemplate(() =>
                 {
@@ -230,10 +230,10 @@ namespace IxleTro.Views
                 })
             };
 
-            var tapGestureRecognizer = new TapGestureRecognizer();
+            var tapdd = new TapGestureRecognizer();
             // Tapping a header records the chosen payment type and closes the other panel, so only
             // one payment type is active at a time.
-            tapGestureRecognizer.Tapped += (s, e) => {
+            tapdd.Tapped += (s, e) => {
                 Type = "dd";
 
                 TypeError.IsVisible = false;
@@ -243,10 +243,10 @@ namespace IxleTro.Views
                     evmb.IsExpanded = false;
                 }
             };
-            primeir.GestureRecognizers.Add(tapGestureRecognizer);
+            primeiro.GestureRecognizers.Add(tapdd);
 
-            var tapGestureRecognizer1 = new TapGestureRecognizer();
-            tapGestureRecognizer1.Tapped += (s, e) => {
+            var tapmb = new TapGestureRecognizer();
+            tapmb.Tapped += (s, e) => {
                 Type = "mb";
 
                 TypeError.IsVisible = false;
@@ -255,7 +255,7 @@ namespace IxleTro.Views
                     evdd.IsExpanded = false;
                 }
             };
-            segundo.GestureRecognizers.Add(tapGestureRecognizer1);
+            segundo.GestureRecognizers.Add(tapmb);
 
             FormType.Children.Add(evdd);
             FormType.Children.Add(evmb);
